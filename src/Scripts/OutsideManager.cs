@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TMPro;
+using DG.Tweening;
+using UnityEngine.SceneManagement;
+
+public class GoOutsideScript : MonoBehaviour
+{
+
+    [SerializeField]
+    Sprite[] portes;
+
+    Coroutine t;
+
+    bool isIn = false;
+
+    void FixedUpdate()
+    {
+
+        if (isIn)
+        {
+            if (Input.GetKeyDown(KeyCode.E))
+                    StartCoroutine(MetaGM.FadeScene("Outside"));
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        isIn = true;
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        isIn = false;
+    }
+
+    IEnumerator AnimDoor(bool s = true)
+    {
+        if (s)
+        {
+            yield return new WaitForSeconds(0.3f);
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[1];
+            yield return new WaitForSeconds(0.3f);
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[2];
+        }
+        else
+        {
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[1];
+            yield return new WaitForSeconds(0.3f);
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[0];
+        }
+    }
+}

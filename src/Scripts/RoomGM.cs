@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using TMPro;
+using DG.Tweening;
+using _Scripts;
+using System.Collections;
+using UnityEngine.UI;
+
+public class BarDoorScript : MonoBehaviour
+{
+
+    [SerializeField]
+    Sprite[] portes;
+
+    Coroutine t;
+
+    bool isIn = false;
+
+    void FixedUpdate()
+    {
+
+        if (isIn)
+        {
+            if (Input.GetKeyDown(KeyCode.E))
+                StartCoroutine(MetaGM.FadeScene("Bar"));
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        isIn = true;
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        isIn = false;
+    }
+
+    IEnumerator AnimDoor(bool s = true)
+    {
+        if (s)
+        {
+            yield return new WaitForSeconds(0.3f);
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[1];
+            yield return new WaitForSeconds(0.3f);
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[2];
+        }
+        else
+        {
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[1];
+            yield return new WaitForSeconds(0.3f);
+            gameObject.GetComponent<SpriteRenderer>().sprite = portes[0];
+        }
+    }
+}

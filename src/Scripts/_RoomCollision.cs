@@ -1,0 +1,40 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class _RoomCollision : MonoBehaviour
+{
+    bool messangeSent = false;
+    bool canSendMessage = false;
+    bool isIn = false;
+    void Update()
+    {
+        if (isIn)
+        {
+            if (Input.GetKeyDown(KeyCode.E))
+            {
+                StartCoroutine(MetaGM.FadeScene(MetaGM._dayOfWeek[MetaGM.workedDays % 3]));
+            }
+        }
+        if (!messangeSent && canSendMessage && GameObject.Find("_tmp").GetComponent<TextMeshProUGUI>().text.Length == 0)
+        {
+            messangeSent = true;
+            StartCoroutine(MetaGM.AlertMessage(">> Appuyer sur E pour passer la porte"));
+        }
+
+    }
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            canSendMessage = true;
+        }
+
+        isIn = true;
+    }
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        isIn = false;
+    }
+}
