@@ -36,6 +36,7 @@ public class GameManager_Milk : MonoBehaviour
 
         yield return new WaitForSeconds(4f);
         MetaGM.workedDays++;
+        StartCoroutine(AnimateSpaker());
         StartCoroutine(MetaGM.FadeScene("Bar", ">> Merci pour votre coopération aux besoins de la colonie. Quartier libre avant couvre-feu dans une heure"));
     }
 

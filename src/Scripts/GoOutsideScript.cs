@@ -28,11 +28,19 @@ public class GoOutsideScript : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         isIn = true;
+
+        if (t != null)
+            StopCoroutine(t);
+        t = StartCoroutine(AnimDoor());
     }
 
     void OnTriggerExit2D(Collider2D other)
     {
         isIn = false;
+
+        if (t != null)
+            StopCoroutine(t);
+        t = StartCoroutine(AnimDoor(false));
     }
 
     IEnumerator AnimDoor(bool s = true)
