@@ -18,7 +18,7 @@ public static class Scenes
     {
         Add("House", House);
         Add("Mineral", Mineral);
-        Add("Milk", () => Work());
+        Add("Milk", Work);
         Add("Blender", Blender);
         Add("Bar", Bar);
         Add("Outside", Outside);
@@ -36,11 +36,11 @@ public static class Scenes
             {
                 return;
             }
-            Script<MetaGM>(Make("MetaGM"));
-            Script<_Scripts.Canvas>(Make("Canvas"));
-            tmp = Script<TextMeshProUGUI>(Make("_tmp"));
-            Script<SpriteRenderer>(Make("ecran")).color = new Color(0, 0, 0, 1);
-            Script<Animator>(Make("speaker"));
+            Attach<MetaGM>(Make("MetaGM"));
+            Attach<_Scripts.Canvas>(Make("Canvas"));
+            tmp = Attach<TextMeshProUGUI>(Make("_tmp"));
+            Attach<SpriteRenderer>(Make("ecran")).color = new Color(0, 0, 0, 1);
+            Attach<Animator>(Make("speaker"));
             build();
         };
     }
@@ -49,43 +49,43 @@ public static class Scenes
     {
         Player();
         GameObject door = Trigger("work door", 2);
-        Script<SpriteRenderer>(door);
-        Script<_RoomCollision>(door);
+        Attach<SpriteRenderer>(door);
+        Attach<_RoomCollision>(door);
         door.SetActive(false);
-        Script<GameManager_Room>(Make("GameManager_Room"), "_tmp", tmp, "_door", door, "_doorStates", Sprites("work door", 2));
-        Script<GoOutsideScript>(Door("front door", -2), "portes", Sprites("front door", 3));
+        Attach<GameManager_Room>(Make("GameManager_Room"), "_tmp", tmp, "_door", door, "_doorStates", Sprites("work door", 2));
+        Attach<GoOutsideScript>(Door("front door", -2), "portes", Sprites("front door", 3));
     }
 
     static void Mineral()
     {
         Work();
-        Script<CristalManager>(Make("CristalManager"), "player", Art("miner", 0, 0), "playerSprites", Sprites("miner", 3),
-            "_ps", Script<ParticleSystem>(Make("particles")));
+        Attach<CristalManager>(Make("CristalManager"), "player", Art("miner", 0, 0), "playerSprites", Sprites("miner", 3),
+            "_ps", Attach<ParticleSystem>(Make("particles")));
     }
 
     static void Work()
     {
         GameObject shadow = Make("shadow");
-        Script<Image>(shadow).color = new Color(0, 0, 0, 0);
-        Script<GameManager_Milk>(Make("GameManager_Milk"), "_sun", Art("sun", 0, 3).gameObject, "_shadow", shadow);
+        Attach<Image>(shadow).color = new Color(0, 0, 0, 0);
+        Attach<GameManager_Milk>(Make("GameManager_Milk"), "_sun", Art("sun", 0, 3).gameObject, "_shadow", shadow);
     }
 
     static void Blender()
     {
         Work();
-        Script<Hachoir>(Make("Hachoir"), "_anim", new[] { Script<Animator>(Make("grinder 1")), Script<Animator>(Make("grinder 2")) },
+        Attach<Hachoir>(Make("Hachoir"), "_anim", new[] { Attach<Animator>(Make("grinder 1")), Attach<Animator>(Make("grinder 2")) },
             "_craporc", Art("craporc", 0, 1).gameObject, "_craporcSprites", Sprites("craporc", 2));
     }
 
     static void Bar()
     {
         Player();
-        Script<BarManager>(Trigger("bar exit", 2));
-        Script<Collegue>(Trigger("Collegue", -1.5f), "_tmp", tmp);
-        Script<RadioFDP>(Trigger("RadioFDP", -3), "_tmp", tmp);
+        Attach<BarManager>(Trigger("bar exit", 2));
+        Attach<Collegue>(Trigger("Collegue", -1.5f), "_tmp", tmp);
+        Attach<RadioFDP>(Trigger("RadioFDP", -3), "_tmp", tmp);
         GameObject radio = Trigger("radio", -5);
-        Script<radiophok>(radio, "_tmp", tmp);
-        Script<RadioManager>(radio);
+        Attach<radiophok>(radio, "_tmp", tmp);
+        Attach<RadioManager>(radio);
     }
 
     static void Outside()
@@ -93,25 +93,25 @@ public static class Scenes
         PlayerControl player = Player();
         GameObject pnj = Art("pnj", 0, -0.64f).gameObject;
         pnj.SetActive(false);
-        Script<OutSideManager>(Make("OutSideManager"), "pnj", pnj, "player", player);
-        Script<CameraFollow>(Make("Main Camera"), "_player", player.gameObject, "_sun", Art("sun", 0, 3).gameObject,
+        Attach<OutSideManager>(Make("OutSideManager"), "pnj", pnj, "player", player);
+        Attach<CameraFollow>(Make("Main Camera"), "_player", player.gameObject, "_sun", Art("sun", 0, 3).gameObject,
             "_dunes", Art("dunes", 0, -1).gameObject);
-        Script<PorteMaisonScript>(Door("house door", -2), "portes", Sprites("house door", 3));
-        Script<BarDoorScript>(Door("bar door", 2), "portes", Sprites("bar door", 3));
-        Script<CactusRuntime>(Trigger("cactus", 6), "player", player);
-        Script<DIEDED>(Trigger("death zone", -8));
-        Script<molard>(Art("molard", 1, 0).gameObject);
+        Attach<PorteMaisonScript>(Door("house door", -2), "portes", Sprites("house door", 3));
+        Attach<BarDoorScript>(Door("bar door", 2), "portes", Sprites("bar door", 3));
+        Attach<CactusRuntime>(Trigger("cactus", 6), "player", player);
+        Attach<DIEDED>(Trigger("death zone", -8));
+        Attach<molard>(Art("molard", 1, 0).gameObject);
     }
 
     // The player stands on a solid ground that reaches the far end of Outside.
     static PlayerControl Player()
     {
-        Script<BoxCollider2D>(Make("ground", 0, -1.44f)).size = new Vector2(100, 1);
+        Attach<BoxCollider2D>(Make("ground", 0, -1.44f)).size = new Vector2(100, 1);
         GameObject player = Art("Player", 0, -0.64f).gameObject;
         player.tag = "Player";
-        Script<BoxCollider2D>(player).size = new Vector2(0.3f, 0.6f);
-        Script<GroundDetector>(player);
-        return Script<PlayerControl>(player, "_anim", Script<Animator>(player), "_rb", Script<Rigidbody2D>(player));
+        Attach<BoxCollider2D>(player).size = new Vector2(0.3f, 0.6f);
+        Attach<GroundDetector>(player);
+        return Attach<PlayerControl>(player, "_anim", Attach<Animator>(player), "_rb", Attach<Rigidbody2D>(player));
     }
 
     static GameObject Make(string name, float x = 0, float y = 0)
@@ -123,7 +123,7 @@ public static class Scenes
 
     static SpriteRenderer Art(string name, float x, float y)
     {
-        SpriteRenderer r = Script<SpriteRenderer>(Make(name, x, y));
+        SpriteRenderer r = Attach<SpriteRenderer>(Make(name, x, y));
         r.sprite = new Sprite { name = name };
         return r;
     }
@@ -136,19 +136,19 @@ public static class Scenes
     static GameObject Trigger(string name, float x)
     {
         GameObject o = Make(name, x, -0.64f);
-        Script<BoxCollider2D>(o).isTrigger = true;
+        Attach<BoxCollider2D>(o).isTrigger = true;
         return o;
     }
 
     static GameObject Door(string name, float x)
     {
         GameObject o = Trigger(name, x);
-        Script<SpriteRenderer>(o).sprite = new Sprite { name = name + " 0" };
+        Attach<SpriteRenderer>(o).sprite = new Sprite { name = name + " 0" };
         return o;
     }
 
     // Adds a component and fills its serialized fields, named and valued in pairs, as Unity's scene loading does.
-    static T Script<T>(GameObject o, params object[] fields) where T : Component, new()
+    static T Attach<T>(GameObject o, params object[] fields) where T : Component, new()
     {
         T c = o.AddComponent<T>();
         for (int i = 0; i < fields.Length; i += 2)

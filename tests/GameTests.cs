@@ -1,5 +1,4 @@
 using System.Reflection;
-using _Scripts;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
