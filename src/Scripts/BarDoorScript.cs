@@ -16,7 +16,7 @@ public class BarDoorScript : MonoBehaviour
 
     bool isIn = false;
 
-    void FixedUpdate()
+    void Update()
     {
 
         if (isIn)

@@ -15,7 +15,7 @@ public class GoOutsideScript : MonoBehaviour
 
     bool isIn = false;
 
-    void FixedUpdate()
+    void Update()
     {
 
         if (isIn)

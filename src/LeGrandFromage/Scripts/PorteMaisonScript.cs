@@ -8,7 +8,7 @@ public class PorteMaisonScript : MonoBehaviour
     [SerializeField] private Sprite[] portes;
     private Coroutine t;
     private bool isIn = false;
-    private void FixedUpdate()
+    private void Update()
     {
         if (isIn && Input.GetKeyDown(KeyCode.E))
         {
