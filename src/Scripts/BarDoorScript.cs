@@ -44,9 +44,9 @@ public class BarDoorScript : MonoBehaviour
         t = StartCoroutine(AnimDoor(false));
     }
 
-    IEnumerator AnimDoor(bool s = true)
+    IEnumerator AnimDoor(bool open = true)
     {
-        if (s)
+        if (open)
         {
             yield return new WaitForSeconds(0.3f);
             gameObject.GetComponent<SpriteRenderer>().sprite = portes[1];

@@ -33,9 +33,9 @@ public class PorteMaisonScript : MonoBehaviour
         t = StartCoroutine(AnimDoor(false));
     }
 
-    private IEnumerator AnimDoor(bool s = true)
+    private IEnumerator AnimDoor(bool open = true)
     {
-        if (s)
+        if (open)
         {
             yield return new WaitForSeconds(0.3f);
             GetComponent<SpriteRenderer>().sprite = portes[1];
