@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 public class BarManager : MonoBehaviour
 {
     float startTime;
-    float dayLenght = 10f;
+    float dayLength = 10f;
     bool messageSent = false;
     string mess = ">> Couvre-feu. Veuillez regagner vos appartements";
     TextMeshProUGUI _tmp;
@@ -27,12 +27,12 @@ public class BarManager : MonoBehaviour
     public void Update()
     {
 
-        if (Time.time > startTime + dayLenght)
+        if (Time.time > startTime + dayLength)
         {
             if (_tmp.text.Length == 0 && !messageSent)
             {
                 messageSent = true;
-                StartCoroutine(AnimateSpaker());
+                StartCoroutine(AnimateSpeaker());
                 StartCoroutine(GoOutSide());
             }
         }
@@ -62,7 +62,7 @@ public class BarManager : MonoBehaviour
         StartCoroutine(MetaGM.FadeScene("Outside"));
     }
 
-    IEnumerator AnimateSpaker()
+    IEnumerator AnimateSpeaker()
     {
         sp.SetBool("Speaks", true);
 

@@ -12,7 +12,7 @@ public class GameManager_Milk : MonoBehaviour
     TextMeshProUGUI _tmp;
     [SerializeField]
     GameObject _sun, _shadow;
-    float _dayLenght = 8f, timeStep = 0.4f, _downSpeed = 0.03f;
+    float _dayLength = 8f, timeStep = 0.4f, _downSpeed = 0.03f;
 
     IEnumerator Start()
     {
@@ -24,11 +24,11 @@ public class GameManager_Milk : MonoBehaviour
         yield return new WaitForSeconds(0);
         float _dayStart = Time.time;
 
-        while (Time.time < _dayStart + _dayLenght)
+        while (Time.time < _dayStart + _dayLength)
         {
             yield return new WaitForSeconds(timeStep);
             _sun.transform.position += Vector3.down * _downSpeed;
-            _colEval += 0.75f / (_dayLenght / timeStep);
+            _colEval += 0.75f / (_dayLength / timeStep);
             _shadow.GetComponent<Image>().color = new Color(_baseColor.r, _baseColor.g, _baseColor.b, _colEval);
         }
 
@@ -36,11 +36,11 @@ public class GameManager_Milk : MonoBehaviour
 
         yield return new WaitForSeconds(4f);
         MetaGM.workedDays++;
-        StartCoroutine(AnimateSpaker());
+        StartCoroutine(AnimateSpeaker());
         StartCoroutine(MetaGM.FadeScene("Bar", ">> Merci pour votre coopération aux besoins de la colonie. Quartier libre avant couvre-feu dans une heure"));
     }
 
-    IEnumerator AnimateSpaker()
+    IEnumerator AnimateSpeaker()
     {
         Animator _a = GameObject.Find("speaker").GetComponent<Animator>();
         _a.SetBool("Speaks", true);

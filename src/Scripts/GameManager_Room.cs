@@ -14,12 +14,12 @@ namespace _Scripts
         GameObject _door;
         [SerializeField]
         Sprite[] _doorStates;
-        string ctw = ">> Citoyen, veuillez vous rendre à votre poste de travail";
+        string callToWork = ">> Citoyen, veuillez vous rendre à votre poste de travail";
 
         IEnumerator Start()
         {
             yield return new WaitForSeconds(3);
-            StartCoroutine(MetaGM.AlertMessage(ctw));
+            StartCoroutine(MetaGM.AlertMessage(callToWork));
             StartCoroutine(AnimateDoor());
         }
 

@@ -5,7 +5,7 @@ using DG.Tweening;
 
 public class _RoomCollision : MonoBehaviour
 {
-    bool messangeSent = false;
+    bool messageSent = false;
     bool canSendMessage = false;
     bool isIn = false;
     void Update()
@@ -17,9 +17,9 @@ public class _RoomCollision : MonoBehaviour
                 StartCoroutine(MetaGM.FadeScene(MetaGM._dayOfWeek[MetaGM.workedDays % 3]));
             }
         }
-        if (!messangeSent && canSendMessage && GameObject.Find("_tmp").GetComponent<TextMeshProUGUI>().text.Length == 0)
+        if (!messageSent && canSendMessage && GameObject.Find("_tmp").GetComponent<TextMeshProUGUI>().text.Length == 0)
         {
-            messangeSent = true;
+            messageSent = true;
             StartCoroutine(MetaGM.AlertMessage(">> Appuyer sur E pour passer la porte"));
         }
 

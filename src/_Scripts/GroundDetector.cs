@@ -15,7 +15,7 @@ namespace _Scripts
             isGrounded = true;
         }
 
-        void OnCollisionExit2D(Collision2D other1)
+        void OnCollisionExit2D(Collision2D other)
         {
             isGrounded = false;
         }
