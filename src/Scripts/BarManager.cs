@@ -48,12 +48,10 @@ public class BarManager : MonoBehaviour
     IEnumerator GoOutSide()
     {
         _tmp.text = "";
-        string fullMss = mess;
 
-        for (int i = 0; i < fullMss.Length; i++)
+        for (int i = 0; i < mess.Length; i++)
         {
-            char _char = fullMss[i];
-            _tmp.text += _char;
+            _tmp.text += mess[i];
             yield return new WaitForSeconds(0.12f);
         }
 

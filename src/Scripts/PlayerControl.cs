@@ -39,8 +39,7 @@ namespace _Scripts
 
             _rb.velocity = new Vector2(xValue * hspeed, _rb.velocity.y);
 
-            var flag = Math.Abs(xValue) > 0.3f;
-            _anim.SetBool("isWalking", flag);
+            _anim.SetBool("isWalking", Math.Abs(xValue) > 0.3f);
 
             if (Math.Abs(xValue) > 0.1f)
             {

@@ -18,7 +18,7 @@ public class OutSideManager : MonoBehaviour
         if (MetaGM.workedDays >= 10)
         {
             player.gameObject.transform.position = new Vector3(31.9f, -0.64f, 0);
-            GameObject tmp = Instantiate(pnj, new Vector3(30.98f, -0.68f, 0), Quaternion.identity);
+            Instantiate(pnj, new Vector3(30.98f, -0.68f, 0), Quaternion.identity);
         }
         else
         {
