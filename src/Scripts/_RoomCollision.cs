@@ -14,7 +14,7 @@ public class _RoomCollision : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.E))
             {
-                StartCoroutine(MetaGM.FadeScene(MetaGM._dayOfWeek[MetaGM.workedDays % 3]));
+                StartCoroutine(MetaGM.FadeScene(MetaGM._dayOfWeek[MetaGM.workedDays % MetaGM._dayOfWeek.Length]));
             }
         }
         if (!messageSent && canSendMessage && GameObject.Find("_tmp").GetComponent<TextMeshProUGUI>().text.Length == 0)
